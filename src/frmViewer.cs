@@ -112,6 +112,8 @@ namespace DipStych
             Microsoft.Win32.RegistryKey viewerWindowSettings = Application.UserAppDataRegistry.OpenSubKey("VIEW");
             if (viewerWindowSettings != null)
             {
+                // Keeps the saved position when the window is shown, rather than the system's
+                StartPosition = FormStartPosition.Manual;
                 Left = int.Parse(viewerWindowSettings.GetValue("VIEW_X").ToString());
                 Top = int.Parse(viewerWindowSettings.GetValue("VIEW_Y").ToString());
                 Width = int.Parse(viewerWindowSettings.GetValue("VIEW_WIDTH").ToString());
