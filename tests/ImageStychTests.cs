@@ -33,40 +33,32 @@ namespace DipStych.Tests
             return (Bitmap)stych.GetStych();
         }
 
-        static void AssertColour(Color clr, Bitmap bmp, int x, int y)
+        /// <summary>
+        /// Asserts the colour at x, y along and across the stitch axis
+        /// </summary>
+        static void AssertColour(Color clr, Bitmap bmp, int x, int y, bool bHorizontal = true)
         {
-            Assert.Equal(clr.ToArgb(), bmp.GetPixel(x, y).ToArgb());
+            Assert.Equal(clr.ToArgb(), (bHorizontal ? bmp.GetPixel(x, y) : bmp.GetPixel(y, x)).ToArgb());
         }
 
-        [Fact]
-        public void HorizontalStychFramesEachImageAtItsOffset()
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void StychFramesEachImageAtItsOffsetAlongTheAxis(bool bHorizontal)
         {
-            Bitmap bmp = Stych(new ImageStych(Color.White, 5, 0, true, false),
-                Solid(30, 20, Color.Red), Solid(10, 40, Color.Blue));
-            // 30 + 10 + 3 frames by 40 + 2 frames
-            Assert.Equal(new Size(55, 50), bmp.Size);
-            AssertColour(Color.White, bmp, 0, 0);
-            AssertColour(Color.Red, bmp, 20, 10);
-            AssertColour(Color.White, bmp, 37, 10);
-            AssertColour(Color.Blue, bmp, 45, 40);
-            // Under the shorter image
-            AssertColour(Color.White, bmp, 20, 35);
-            AssertColour(Color.White, bmp, 52, 47);
-        }
-
-        [Fact]
-        public void VerticalStychFramesEachImageAtItsOffset()
-        {
-            Bitmap bmp = Stych(new ImageStych(Color.White, 5, 0, false, false),
-                Solid(20, 30, Color.Red), Solid(40, 10, Color.Blue));
-            Assert.Equal(new Size(50, 55), bmp.Size);
-            AssertColour(Color.White, bmp, 0, 0);
-            AssertColour(Color.Red, bmp, 10, 20);
-            AssertColour(Color.White, bmp, 10, 37);
-            AssertColour(Color.Blue, bmp, 40, 45);
-            // Beside the narrower image
-            AssertColour(Color.White, bmp, 35, 20);
-            AssertColour(Color.White, bmp, 47, 52);
+            // The vertical stych is the horizontal one with width and height swapped
+            Bitmap bmp = Stych(new ImageStych(Color.White, 5, 0, bHorizontal, false),
+                bHorizontal ? Solid(30, 20, Color.Red) : Solid(20, 30, Color.Red),
+                bHorizontal ? Solid(10, 40, Color.Blue) : Solid(40, 10, Color.Blue));
+            // 30 + 10 + 3 frames along by 40 + 2 frames across
+            Assert.Equal(bHorizontal ? new Size(55, 50) : new Size(50, 55), bmp.Size);
+            AssertColour(Color.White, bmp, 0, 0, bHorizontal);
+            AssertColour(Color.Red, bmp, 20, 10, bHorizontal);
+            AssertColour(Color.White, bmp, 37, 10, bHorizontal);
+            AssertColour(Color.Blue, bmp, 45, 40, bHorizontal);
+            // Beside the smaller image
+            AssertColour(Color.White, bmp, 20, 35, bHorizontal);
+            AssertColour(Color.White, bmp, 52, 47, bHorizontal);
         }
 
         [Fact]
