@@ -43,6 +43,8 @@ namespace DipStych.Tests
             Assert.Equal(Color.Lime.ToArgb(), bmp.GetPixel(5, 80).ToArgb());
             Assert.Equal(Color.Red.ToArgb(), bmp.GetPixel(100, 80).ToArgb());
             Assert.Equal(Color.Blue.ToArgb(), bmp.GetPixel(500, 80).ToArgb());
+            File.Delete(strFirst);
+            File.Delete(strSecond);
         }
     }
 }
