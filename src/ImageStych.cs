@@ -263,8 +263,8 @@ namespace DipStych
             //If the iMaxImageSize is not zero
             if (iMaxImageSize > 0)
             {
-                //If the width is greater or equal to the height
-                if (iWidth >= iHeight)
+                //If the width is greater or equal to the height, each with its frames
+                if (iWidth + intFrameWidth * (bHorizontal ? images.Count + 1 : 2) >= iHeight + intFrameWidth * (bHorizontal ? 2 : images.Count + 1))
                 {
                     //the reuslting image width will be the set max
                     iNewWidth = iMaxImageSize;

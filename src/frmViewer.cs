@@ -104,6 +104,8 @@ namespace DipStych
             viewerWindowSettings.SetValue("VIEW_Y", this.Top);
             viewerWindowSettings.SetValue("VIEW_WIDTH", this.Width);
             viewerWindowSettings.SetValue("VIEW_HEIGHT", this.Height);
+            // Writes the values and releases the key's handle
+            viewerWindowSettings.Close();
         }
 
         void LoadPreviousDimensionsAndResize()
@@ -118,6 +120,8 @@ namespace DipStych
                 Top = int.Parse(viewerWindowSettings.GetValue("VIEW_Y").ToString());
                 Width = int.Parse(viewerWindowSettings.GetValue("VIEW_WIDTH").ToString());
                 Height = int.Parse(viewerWindowSettings.GetValue("VIEW_HEIGHT").ToString());
+                // Releases the key's handle
+                viewerWindowSettings.Close();
             }
             ResizePictureToFitOnForm();
         }
